@@ -1,0 +1,177 @@
+using UnityEngine;
+
+public class AICarScripts : MonoBehaviour {
+
+	public Transform Track;
+	public Transform[] path;
+	public int currentPoint = 0;
+
+
+	public	float motorInput = 1f;
+	public float forwardRaycastValue = 1f;
+	public float sideForwardRaycastValue = 1f;
+	public float sideRaycastValue = 0.5f;
+	public float raycastForwardLength = 20f;
+	public float raycastSideForwardLength = 10f;
+	public float raycastSideLength = 2.5f;
+
+	public float distanceForPath = 10f;
+
+	public float newSteer;
+
+	public bool handbrake = false;
+	public bool isBreaking = false;
+
+	void Start () {
+		// Track itself comes back as path[0], so the car also steers to the Track root each time
+		// currentPoint wraps to 0.
+		path = Track.GetComponentsInChildren<Transform> ();
+
+	}
+
+	// Update is called once per frame
+	void Update () {
+		BreakingEffects ();
+		Sensors ();
+	}
+
+	void BreakingEffects () {
+		handbrake = isBreaking ? true : false;
+	}
+
+	void Sensors () {
+
+		//FRONT RAYCASTS
+		Vector3 someVectorForCasting = new Vector3 (this.transform.position.x, this.transform.position.y + 0.5f, this.transform.position.z);
+		someVectorForCasting += transform.TransformDirection (Vector3.forward * forwardRaycastValue);
+
+		Vector3 leftForwardPoint = someVectorForCasting + transform.TransformDirection (Vector3.left * sideForwardRaycastValue);
+		Vector3 rightForwardPoint = someVectorForCasting + transform.TransformDirection (Vector3.right * sideForwardRaycastValue);
+
+		Ray frontCastRay = new Ray (someVectorForCasting, this.transform.TransformDirection (Vector3.forward));
+
+		Ray leftCastRay = new Ray (leftForwardPoint, this.transform.TransformDirection (Vector3.forward));
+		Ray rightCastRay = new Ray (rightForwardPoint, this.transform.TransformDirection (Vector3.forward));
+
+		//SIDE RAYCASTS
+		Vector3 leftCastPointFront = this.transform.FindChild ("Left Front Pivot").position + transform.TransformDirection (Vector3.left * sideRaycastValue);
+		// These side rays need children named exactly "Left Front Pivot", "Right Front Pivot",
+		// "Left Rear Pivot" and "Right Rear Pivot"; otherwise FindChild returns null and .position
+		// throws.
+		Ray leftCastRayFront = new Ray (leftCastPointFront, this.transform.TransformDirection (Vector3.left));
+
+		Vector3 rightCastPointFront = this.transform.FindChild ("Right Front Pivot").position + transform.TransformDirection (Vector3.right * sideRaycastValue);
+		Ray rightCastRayFront = new Ray (rightCastPointFront, this.transform.TransformDirection (Vector3.right));
+
+		Vector3 leftCastPointRear = this.transform.FindChild ("Left Rear Pivot").position + transform.TransformDirection (Vector3.left * sideRaycastValue);
+		Ray leftCastRayRear = new Ray (leftCastPointRear, this.transform.TransformDirection (Vector3.left));
+
+		Vector3 rightCastPointRear = this.transform.FindChild ("Right Rear Pivot").position + transform.TransformDirection (Vector3.right * sideRaycastValue);
+		Ray rightCastRayRear = new Ray (rightCastPointRear, this.transform.TransformDirection (Vector3.right));
+
+		//SIDE FORWARD RAYCASTS
+		Vector3 leftSideForwardPoint = someVectorForCasting + transform.TransformDirection (Vector3.left * sideForwardRaycastValue);
+		// A direction of (±1, 0, 1.5) angles these rays about 34 degrees out from straight ahead.
+		Ray leftRayCast = new Ray (leftSideForwardPoint, this.transform.TransformDirection (new Vector3 (-1, 0, 1.5f)));
+
+		Vector3 rightSideForwardPoint = someVectorForCasting + transform.TransformDirection (Vector3.right * sideForwardRaycastValue);
+		Ray rightRayCast = new Ray (rightSideForwardPoint, this.transform.TransformDirection (new Vector3 (1, 0, 1.5f)));
+
+		//DEBUG SIDE RAY CASTS
+		Debug.DrawRay (leftCastPointFront, transform.TransformDirection (Vector3.left) * raycastSideLength, Color.green);
+		Debug.DrawRay (rightCastPointFront, transform.TransformDirection (Vector3.right) * raycastSideLength, Color.green);
+		Debug.DrawRay (leftCastPointRear, transform.TransformDirection (Vector3.left) * raycastSideLength, Color.green);
+		Debug.DrawRay (rightCastPointRear, transform.TransformDirection (Vector3.right) * raycastSideLength, Color.green);
+
+		//DEBUG FRONT RAYCASTS
+		Debug.DrawRay (leftForwardPoint, this.transform.TransformDirection (Vector3.forward) * raycastForwardLength, Color.red);
+		Debug.DrawRay (rightForwardPoint, this.transform.TransformDirection (Vector3.forward) * raycastForwardLength, Color.red);
+		Debug.DrawRay (someVectorForCasting, this.transform.TransformDirection (Vector3.forward) * raycastForwardLength, Color.red);
+
+		//DEBUG SIDE FORWARD RAYCAST
+		Debug.DrawRay (rightSideForwardPoint, transform.TransformDirection (new Vector3 (1, 0, 1.5f)) * raycastSideForwardLength, Color.blue);
+		Debug.DrawRay (leftSideForwardPoint, transform.TransformDirection (new Vector3 (-1, 0, 1.5f)) * raycastSideForwardLength, Color.blue);
+
+		//----------------------------------------------------------------------------------
+		RaycastHit hit;
+		// Rays after the first in each || chain may be skipped, so their hits keep distance 0 and
+		// each skipped one adds the full 0.01 * raycastSideLength. With length 2.5, a left rear
+		// hit at 1.0 gives 0.015 + 3 * 0.025 = 0.09.
+		RaycastHit hit1 = default(RaycastHit);
+		RaycastHit hit2;
+		RaycastHit hit3 = default(RaycastHit);
+		RaycastHit hit4 = default(RaycastHit);
+		RaycastHit hit5;
+		RaycastHit hit6 = default(RaycastHit);
+		RaycastHit hit7 = default(RaycastHit);
+		RaycastHit hit8 = default(RaycastHit);
+
+		// Stays true only when no side ray hits, and only then does waypoint steering run.
+		bool isBot = true;
+
+		//Side hits
+		if (Physics.Raycast (leftCastRayRear, out hit, raycastSideLength) || Physics.Raycast (leftCastRayFront, out hit1, raycastSideLength) ||
+		    Physics.Raycast (leftRayCast, out hit6, raycastSideForwardLength) || Physics.Raycast (leftCastRay, out hit8, raycastSideForwardLength)) {
+			isBot = false;
+			// Left hits push steer positive, away to the right, and right hits subtract. The sum
+			// carries over frames until waypoint steering overwrites it.
+			newSteer += 0.01f * (raycastSideLength - hit.distance) +
+				0.01f * (raycastSideLength - hit1.distance) + 0.01f * (raycastSideLength - hit6.distance) + 0.01f * (raycastSideLength - hit8.distance);
+		}
+
+		if (Physics.Raycast (rightCastRayRear, out hit2, raycastSideLength) || Physics.Raycast (rightCastRayFront, out hit3, raycastSideLength) ||
+		    Physics.Raycast (rightRayCast, out hit7, raycastSideForwardLength) || Physics.Raycast (rightCastRay, out hit4, raycastSideForwardLength)) {
+			isBot = false;
+			newSteer -= 0.01f * (raycastSideLength - hit2.distance) +
+				0.01f * (raycastSideLength - hit3.distance) + 0.01f * (raycastSideLength - hit7.distance) + 0.01f * (raycastSideLength - hit4.distance);
+		}
+										
+		if (isBot) {
+			// The target is flattened to the car's height so slopes don't affect steering or the
+			// arrival distance.
+			Vector3 relativePoint = transform.InverseTransformPoint (new Vector3 (path [currentPoint].position.x, transform.position.y, path [currentPoint].position.z));
+
+				if (motorInput > 0) {
+					// x over magnitude is roughly the sine of the bearing, in -1..1. A point 5
+					// right and 5 ahead gives 5 / 7.07 ≈ 0.71. The sign flips when reversing.
+					newSteer = relativePoint.x / relativePoint.magnitude;
+				} else {
+					newSteer = -(relativePoint.x / relativePoint.magnitude);
+				}
+			 
+			// Within distanceForPath of the waypoint, aim at the next one, wrapping to 0 after the
+			// last.
+			if (relativePoint.magnitude <= distanceForPath) {
+				currentPoint++;
+				
+				if (currentPoint >= path.Length) {
+					currentPoint = 0;
+				}
+				
+			}
+
+		}
+
+		//Front hits
+		if (Physics.Raycast (frontCastRay, out hit5, raycastForwardLength) && Physics.Raycast (leftCastRay, out hit8, raycastSideForwardLength) &&
+		    Physics.Raycast (leftCastRay, out hit4, raycastSideForwardLength) && Physics.Raycast (leftCastRay, out hit6, raycastSideForwardLength) && Physics.Raycast (leftCastRay, out hit7, raycastSideForwardLength)) {
+			motorInput = -1f;
+		} else if (Physics.Raycast (frontCastRay, out hit5, raycastForwardLength) || Physics.Raycast (leftCastRay, out hit8, raycastSideForwardLength) ||
+		           Physics.Raycast (leftCastRay, out hit4, raycastSideForwardLength)) {
+			// Decay is per frame: from 1 it drops under 0.15 after about 37 frames and then jumps
+			// to 0.3, which falls under 0.15 again in 14. A reversing -1 also jumps to 0.3.
+			motorInput *= 0.95f;
+			if (motorInput < 0.15f) {
+				motorInput = 0.3f;
+			}
+		} else {
+			motorInput = 1f;
+		}
+
+		if (motorInput < -1f) {
+			motorInput = -1f;
+		}
+
+	}
+
+}
