@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using System.Linq;
+using UnityEngine;
+
+// Plays the host's part: builds a scene, runs its frames and prints what a player would see.
+// Arguments: N, the race type 0 to 3 (default 0).
+Dictionary<string, string> shown = new Dictionary<string, string> ();
+Stopwatch clock = Stopwatch.StartNew ();
+int frames = 0;
+
+PlayerPrefs.SetInt ("TypeOfRace", args.Length > 0 ? int.Parse (args [0]) : 0);
+Console.WriteLine ("race type " + PlayerPrefs.GetInt ("TypeOfRace"));
+LapTable table = Scenes.Race ();
+TypeOfRace race = GameObject.Find ("RaceType").GetComponent<TypeOfRace> ();
+UILabel countdown = GameObject.Find ("Countdown").GetComponent<UILabel> ();
+Frame ();
+GameObject[] bots = race.botPos.Where (bot => bot != null).ToArray ();
+Vector3[] spots = bots.Select (bot => bot.transform.position).ToArray ();
+for (int i = 0; i < bots.Length; i++)
+	Console.WriteLine ("bot " + i + " spawned: " + bots [i].name + " at " + spots [i]);
+
+while (!table.endGame.activeSelf) {
+	Show ("countdown", countdown.text == "" ? "go" : countdown.text);
+	Show ("position", table.Position.text);
+	Show ("laps", table.Laps.text);
+	Show ("clock", table.gameTIme.text);
+	for (int i = 0; i < bots.Length; i++) {
+		LapSystemScript system = bots [i].GetComponent<LapSystemScript> ();
+		if (!table.cars.Contains (system))
+			Show ("bot " + i, "eliminated");
+		else if (bots [i].transform.position.ToString () != spots [i].ToString ()) {
+			spots [i] = bots [i].transform.position;
+			Console.WriteLine ("bot " + i + " respawned at " + spots [i]);
+		}
+	}
+	Drive (table.PlayerSystem);
+	Frame ();
+}
+Console.WriteLine ("end screen: " + (table.Victorie.activeSelf ? "Victorie" : "GameOver") + ", " + table.pos.text + ", time " + table.time.text);
+
+// One frame every 20 ms of wall-clock time, as on a device.
+void Frame () {
+	FrameLoop.Step ();
+	Thread.Sleep (Math.Max (0, ++frames * 20 - (int)clock.ElapsedMilliseconds));
+}
+
+void Show (string what, string value) {
+	if (shown.GetValueOrDefault (what) != value)
+		Console.WriteLine (what + ": " + value);
+	shown [what] = value;
+}
+
+// Stands in for the driver: heads for the next checkpoint at 60 units a second of game time.
+void Drive (LapSystemScript player) {
+	Transform car = player.transform, target = player.checkPoint [player.currentCheckPoint];
+	Vector3 way = target.position - car.position;
+	float step = 60 * Time.deltaTime;
+	if (way.magnitude > step)
+		way = way * (step / way.magnitude);
+	car.position = car.position + way;
+}
