@@ -14,6 +14,11 @@ int frames = 0;
 PlayerPrefs.SetInt ("TypeOfRace", args.Length > 0 ? int.Parse (args [0]) : 0);
 Console.WriteLine ("race type " + PlayerPrefs.GetInt ("TypeOfRace"));
 LapTable table = Scenes.Race ();
+// The editor's scene view draws the waypoint route.
+GameObject.Find ("Waypoints").SendMessage ("OnDrawGizmos", null);
+GameObject.Find ("Waypoints").SendMessage ("OnDrawGizmosSelected", null);
+foreach (string drawn in Gizmos.drawn)
+	Console.WriteLine ("gizmo: " + drawn);
 TypeOfRace race = GameObject.Find ("RaceType").GetComponent<TypeOfRace> ();
 UILabel countdown = GameObject.Find ("Countdown").GetComponent<UILabel> ();
 Frame ();
@@ -26,8 +31,11 @@ while (!table.endGame.activeSelf) {
 	Show ("countdown", countdown.text == "" ? "go" : countdown.text);
 	Show ("position", table.Position.text);
 	Show ("laps", table.Laps.text);
-	Show ("clock", table.gameTIme.text);
+	bool second = Show ("clock", table.gameTIme.text);
 	for (int i = 0; i < bots.Length; i++) {
+		AICarScripts ai = bots [i].GetComponent<AICarScripts> ();
+		if (second && ai != null)
+			Console.WriteLine ("  bot " + i + ": newSteer " + ai.newSteer.ToString ("F2") + ", motorInput " + ai.motorInput.ToString ("F2") + ", handbrake " + ai.handbrake + ", currentPoint " + ai.currentPoint);
 		LapSystemScript system = bots [i].GetComponent<LapSystemScript> ();
 		if (!table.cars.Contains (system))
 			Show ("bot " + i, "eliminated");
@@ -47,10 +55,12 @@ void Frame () {
 	Thread.Sleep (Math.Max (0, ++frames * 20 - (int)clock.ElapsedMilliseconds));
 }
 
-void Show (string what, string value) {
-	if (shown.GetValueOrDefault (what) != value)
+bool Show (string what, string value) {
+	bool changed = shown.GetValueOrDefault (what) != value;
+	if (changed)
 		Console.WriteLine (what + ": " + value);
 	shown [what] = value;
+	return changed;
 }
 
 // Stands in for the driver: heads for the next checkpoint at 60 units a second of game time.

@@ -20,22 +20,33 @@ public static class Scenes {
 		return root;
 	}
 
+	// A bot car: AICarScripts and LapSystemScript on a root tagged "Bot", with the four pivots that its side rays start from.
+	public static GameObject Bot (string name, Vector3 position = default) {
+		GameObject bot = Make (name, position, tag: "Bot");
+		bot.AddComponent<AICarScripts> ();
+		bot.AddComponent<LapSystemScript> ().distanceForPath = 10;
+		bot.AddComponent<Rigidbody> ();
+		bot.AddComponent<BoxCollider> ();
+		foreach (string pivot in new[] { "Left Front Pivot", "Right Front Pivot", "Left Rear Pivot", "Right Rear Pivot" })
+			Make (pivot, position + new Vector3 (pivot.StartsWith ("Left") ? -1 : 1, 0, pivot.Contains ("Front") ? 1.5f : -1.5f), bot.transform);
+		return bot;
+	}
+
 	static UILabel Label (string name, Transform parent) => Make (name, default, parent).AddComponent<UILabel> ();
 
 	// The race scene, for the race type stored under PlayerPrefs "TypeOfRace". Returns the LapTable on "MainCar".
 	public static LapTable Race () {
-		foreach (string bot in new[] { "GelikAI", "RangeAI", "HummerAI", "q7AI", "x5AI" }) {
-			GameObject prefab = Make (bot, tag: "Bot");
-			prefab.AddComponent<AICarScripts> ();
-			prefab.AddComponent<LapSystemScript> ().distanceForPath = 10;
-			prefab.AddComponent<Rigidbody> ();
-			prefab.AddComponent<BoxCollider> ();
-			foreach (string pivot in new[] { "Left Front Pivot", "Right Front Pivot", "Left Rear Pivot", "Right Rear Pivot" })
-				Make (pivot, new Vector3 (pivot.StartsWith ("Left") ? -1 : 1, 0, pivot.Contains ("Front") ? 1.5f : -1.5f), prefab.transform);
-			Resources.Add (bot, prefab);
-		}
+		foreach (string bot in new[] { "GelikAI", "RangeAI", "HummerAI", "q7AI", "x5AI" })
+			Resources.Add (bot, Bot (bot));
 
 		GameObject path1 = Route ("Waypoints"), path2 = Route ("Checkpoints");
+		path1.AddComponent<AI> ();
+		// A braking sector over the first bot's spawn point, and a solid box ahead of the second bot, a little to its right.
+		BoxCollider sector = Make ("BreakingSector", new Vector3 (150, 40, 380)).AddComponent<BoxCollider> ();
+		sector.size = new Vector3 (10, 10, 10);
+		sector.isTrigger = true;
+		sector.gameObject.AddComponent<BreakingSector> ();
+		Make ("Box", new Vector3 (161.6f, 40.5f, 401.2f)).AddComponent<BoxCollider> ().size = new Vector3 (2, 2, 2);
 		TypeOfRace race = Make ("RaceType").AddComponent<TypeOfRace> ();
 		race.botPos = new GameObject [3];
 		race.path1 = path1;
