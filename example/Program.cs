@@ -6,10 +6,27 @@ using System.Linq;
 using UnityEngine;
 
 // Plays the host's part: builds a scene, runs its frames and prints what a player would see.
-// Arguments: N, the race type 0 to 3 (default 0).
+// Arguments: N, the race type 0 to 3 (default 0), or "menu".
 Dictionary<string, string> shown = new Dictionary<string, string> ();
 Stopwatch clock = Stopwatch.StartNew ();
 int frames = 0;
+
+if (args.Length > 0 && args [0] == "menu") {
+	for (int load = 1; load <= 2; load++) {
+		FrameLoop.Clear ();
+		Console.WriteLine ("menu, display " + load);
+		MoveObject menu = Scenes.Menu ();
+		do {
+			FrameLoop.Step ();
+			Console.WriteLine ("  " + string.Join (", ", menu.Objects.Select (item => item.name + " " + item.transform.position + " collider " + (item.GetComponent<BoxCollider> ().enabled ? "on" : "off"))));
+		} while (!Global.myMegaVariable);
+		Console.WriteLine ("Global.myMegaVariable: " + Global.myMegaVariable);
+		Console.WriteLine ("buttons on a " + Screen.width + "x" + Screen.height + " screen: " + string.Join (", ", GameObject.Find ("ButtonBar").GetComponent<ButtonArray> ().buttonArray.Select (button => button.transform.localPosition)));
+		GameObject car = GameObject.Find ("ShowroomCar");
+		Console.WriteLine ("car: _Color " + (Color32)car.renderer.material.GetColor ("_Color") + ", _Color2 " + (Color32)car.renderer.material.GetColor ("_Color2") + ", rotation " + car.transform.rotation.eulerAngles);
+	}
+	return;
+}
 
 PlayerPrefs.SetInt ("TypeOfRace", args.Length > 0 ? int.Parse (args [0]) : 0);
 Console.WriteLine ("race type " + PlayerPrefs.GetInt ("TypeOfRace"));

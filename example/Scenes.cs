@@ -86,4 +86,21 @@ public static class Scenes {
 		camera.AddComponent<rot> ().enabled = false;
 		return table;
 	}
+
+	// The main menu: items that slide in, a button bar and a showroom car. Returns the MoveObject.
+	public static MoveObject Menu () {
+		MoveObject menu = Make ("Menu").AddComponent<MoveObject> ();
+		menu.Mainmenu = true;
+		menu.speed = 1000;
+		menu.duraction = 0.1f;
+		menu.Objects = new[] { Make ("Play", new Vector3 (0, 100, 0)), Make ("Garage"), Make ("Exit", new Vector3 (0, -100, 0)) };
+		foreach (GameObject item in menu.Objects)
+			item.AddComponent<BoxCollider> ();
+		Make ("ButtonBar").AddComponent<ButtonArray> ().buttonArray = new[] { Make ("Race"), Make ("Shop"), Make ("Settings"), Make ("Quit") };
+		GameObject car = Make ("ShowroomCar");
+		car.AddComponent<Renderer> ().material = new Material ();
+		car.AddComponent<RandomColor> ();
+		car.AddComponent<rot> ();
+		return menu;
+	}
 }
