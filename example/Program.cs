@@ -16,10 +16,14 @@ if (args.Length > 0 && args [0] == "menu") {
 		FrameLoop.Clear ();
 		Console.WriteLine ("menu, display " + load);
 		MoveObject menu = Scenes.Menu ();
+		if (load == 1)
+			Android ();
 		do {
 			FrameLoop.Step ();
 			Console.WriteLine ("  " + string.Join (", ", menu.Objects.Select (item => item.name + " " + item.transform.position + " collider " + (item.GetComponent<BoxCollider> ().enabled ? "on" : "off"))));
 		} while (!Global.myMegaVariable);
+		if (load == 1)
+			Focus ();
 		Console.WriteLine ("Global.myMegaVariable: " + Global.myMegaVariable);
 		Console.WriteLine ("buttons on a " + Screen.width + "x" + Screen.height + " screen: " + string.Join (", ", GameObject.Find ("ButtonBar").GetComponent<ButtonArray> ().buttonArray.Select (button => button.transform.localPosition)));
 		GameObject car = GameObject.Find ("ShowroomCar");
@@ -31,6 +35,7 @@ if (args.Length > 0 && args [0] == "menu") {
 PlayerPrefs.SetInt ("TypeOfRace", args.Length > 0 ? int.Parse (args [0]) : 0);
 Console.WriteLine ("race type " + PlayerPrefs.GetInt ("TypeOfRace"));
 LapTable table = Scenes.Race ();
+Android ();
 // The editor's scene view draws the waypoint route.
 GameObject.Find ("Waypoints").SendMessage ("OnDrawGizmos", null);
 GameObject.Find ("Waypoints").SendMessage ("OnDrawGizmosSelected", null);
@@ -39,6 +44,7 @@ foreach (string drawn in Gizmos.drawn)
 TypeOfRace race = GameObject.Find ("RaceType").GetComponent<TypeOfRace> ();
 UILabel countdown = GameObject.Find ("Countdown").GetComponent<UILabel> ();
 Frame ();
+Focus ();
 GameObject[] bots = race.botPos.Where (bot => bot != null).ToArray ();
 Vector3[] spots = bots.Select (bot => bot.transform.position).ToArray ();
 for (int i = 0; i < bots.Length; i++)
@@ -65,6 +71,21 @@ while (!table.endGame.activeSelf) {
 	Frame ();
 }
 Console.WriteLine ("end screen: " + (table.Victorie.activeSelf ? "Victorie" : "GameOver") + ", " + table.pos.text + ", time " + table.time.text);
+
+// The Android scripts sit in the first scene.
+void Android () {
+	GameObject android = new GameObject ("Android");
+	android.AddComponent<HideSoftKeys> ();
+	android.AddComponent<LeadBoltAd> ().Advert = "123456789";
+	android.AddComponent<ReEngarment> ();
+}
+
+// As a device does when the app comes back, then what the Android bridge received.
+void Focus () {
+	GameObject.Find ("Android").SendMessage ("OnApplicationFocus", true);
+	foreach (string call in AndroidJavaObject.calls)
+		Console.WriteLine ("android: " + call);
+}
 
 // One frame every 20 ms of wall-clock time, as on a device.
 void Frame () {
