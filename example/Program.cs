@@ -57,12 +57,13 @@ while (!table.endGame.activeSelf) {
 	bool second = Show ("clock", table.gameTIme.text);
 	for (int i = 0; i < bots.Length; i++) {
 		AICarScripts ai = bots [i].GetComponent<AICarScripts> ();
-		if (second && ai != null)
-			Console.WriteLine ("  bot " + i + ": newSteer " + ai.newSteer.ToString ("F2") + ", motorInput " + ai.motorInput.ToString ("F2") + ", handbrake " + ai.handbrake + ", currentPoint " + ai.currentPoint);
-		LapSystemScript system = bots [i].GetComponent<LapSystemScript> ();
-		if (!table.cars.Contains (system))
+		if (!table.cars.Contains (bots [i].GetComponent<LapSystemScript> ())) {
 			Show ("bot " + i, "eliminated");
-		else if (bots [i].transform.position.ToString () != spots [i].ToString ()) {
+			continue;
+		}
+		if (second)
+			Console.WriteLine ("  bot " + i + ": newSteer " + ai.newSteer.ToString ("F2") + ", motorInput " + ai.motorInput.ToString ("F2") + ", handbrake " + ai.handbrake + ", currentPoint " + ai.currentPoint);
+		if (bots [i].transform.position.ToString () != spots [i].ToString ()) {
 			spots [i] = bots [i].transform.position;
 			Console.WriteLine ("bot " + i + " respawned at " + spots [i]);
 		}

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine, the host that loads the scripts of src/: objects, components, transforms, the
 // frame loop and the small services that the scripts call. Only the members that src/, the example and the tests
 // use, written from their calls; there is no rendering and no vehicle physics.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -150,7 +151,7 @@ namespace UnityEngine {
 		public void LookAt (Transform target) {
 			Vector3 d = target.position - position;
 			if (d.magnitude > 0)
-				rotation = Quaternion.Euler (new Vector3 (-System.MathF.Asin (d.y / d.magnitude), System.MathF.Atan2 (d.x, d.z), 0) * (180f / System.MathF.PI));
+				rotation = Quaternion.Euler (new Vector3 (-MathF.Asin (d.y / d.magnitude), MathF.Atan2 (d.x, d.z), 0) * (180f / MathF.PI));
 		}
 
 		public void Rotate (Vector3 eulerAngles) {

@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics queries, trigger messages and gizmos: every collider is an axis-aligned box around
 // its transform's world position, and the gizmos are recorded as text so that a run can show them.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using N = System.Numerics;
@@ -34,8 +35,8 @@ namespace UnityEngine {
 			foreach (BoxCollider box in Boxes ()) {
 				N.Vector3 a = (Min (box) - o) * inverse, b = (Max (box) - o) * inverse;
 				N.Vector3 near = N.Vector3.Min (a, b), far = N.Vector3.Max (a, b);
-				float enter = System.MathF.Max (near.X, System.MathF.Max (near.Y, near.Z));
-				float exit = System.MathF.Min (far.X, System.MathF.Min (far.Y, far.Z));
+				float enter = MathF.Max (near.X, MathF.Max (near.Y, near.Z));
+				float exit = MathF.Min (far.X, MathF.Min (far.Y, far.Z));
 				if (enter > 0 && enter <= exit && enter <= maxDistance && enter < nearest)
 					nearest = enter;
 			}

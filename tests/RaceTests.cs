@@ -9,7 +9,7 @@ using Xunit;
 public class RaceTests {
 
 	// The example's race scene of the given type, after its first frame; without the countdown unless asked.
-	public static LapTable Race (int type, bool countdown = false) {
+	static LapTable Race (int type, bool countdown = false) {
 		FrameLoop.Clear ();
 		PlayerPrefs.DeleteAll ();
 		PlayerPrefs.SetInt ("TypeOfRace", type);
