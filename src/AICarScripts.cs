@@ -94,9 +94,8 @@ public class AICarScripts : MonoBehaviour {
 
 		//----------------------------------------------------------------------------------
 		RaycastHit hit;
-		// Rays after the first in each || chain may be skipped, so their hits keep distance 0 and
-		// each skipped one adds the full 0.01 * raycastSideLength. With length 2.5, a left rear
-		// hit at 1.0 gives 0.015 + 3 * 0.025 = 0.09.
+		// Every ray of a side is cast, and each one that hits adds 0.01 times its length less the
+		// hit distance. With length 2.5, a left rear hit at 1.0 alone gives 0.015.
 		RaycastHit hit1 = default(RaycastHit);
 		RaycastHit hit2;
 		RaycastHit hit3 = default(RaycastHit);
@@ -110,20 +109,20 @@ public class AICarScripts : MonoBehaviour {
 		bool isBot = true;
 
 		//Side hits
-		if (Physics.Raycast (leftCastRayRear, out hit, raycastSideLength) || Physics.Raycast (leftCastRayFront, out hit1, raycastSideLength) ||
-		    Physics.Raycast (leftRayCast, out hit6, raycastSideForwardLength) || Physics.Raycast (leftCastRay, out hit8, raycastSideForwardLength)) {
+		if (Physics.Raycast (leftCastRayRear, out hit, raycastSideLength) | Physics.Raycast (leftCastRayFront, out hit1, raycastSideLength) |
+		    Physics.Raycast (leftRayCast, out hit6, raycastSideForwardLength) | Physics.Raycast (leftCastRay, out hit8, raycastSideForwardLength)) {
 			isBot = false;
 			// Left hits push steer positive, away to the right, and right hits subtract. The sum
 			// carries over frames until waypoint steering overwrites it.
-			newSteer += 0.01f * (raycastSideLength - hit.distance) +
-				0.01f * (raycastSideLength - hit1.distance) + 0.01f * (raycastSideLength - hit6.distance) + 0.01f * (raycastSideLength - hit8.distance);
+			newSteer += 0.01f * (hit.collider != null ? raycastSideLength - hit.distance : 0) +
+				0.01f * (hit1.collider != null ? raycastSideLength - hit1.distance : 0) + 0.01f * (hit6.collider != null ? raycastSideForwardLength - hit6.distance : 0) + 0.01f * (hit8.collider != null ? raycastSideForwardLength - hit8.distance : 0);
 		}
 
-		if (Physics.Raycast (rightCastRayRear, out hit2, raycastSideLength) || Physics.Raycast (rightCastRayFront, out hit3, raycastSideLength) ||
-		    Physics.Raycast (rightRayCast, out hit7, raycastSideForwardLength) || Physics.Raycast (rightCastRay, out hit4, raycastSideForwardLength)) {
+		if (Physics.Raycast (rightCastRayRear, out hit2, raycastSideLength) | Physics.Raycast (rightCastRayFront, out hit3, raycastSideLength) |
+		    Physics.Raycast (rightRayCast, out hit7, raycastSideForwardLength) | Physics.Raycast (rightCastRay, out hit4, raycastSideForwardLength)) {
 			isBot = false;
-			newSteer -= 0.01f * (raycastSideLength - hit2.distance) +
-				0.01f * (raycastSideLength - hit3.distance) + 0.01f * (raycastSideLength - hit7.distance) + 0.01f * (raycastSideLength - hit4.distance);
+			newSteer -= 0.01f * (hit2.collider != null ? raycastSideLength - hit2.distance : 0) +
+				0.01f * (hit3.collider != null ? raycastSideLength - hit3.distance : 0) + 0.01f * (hit7.collider != null ? raycastSideForwardLength - hit7.distance : 0) + 0.01f * (hit4.collider != null ? raycastSideForwardLength - hit4.distance : 0);
 		}
 										
 		if (isBot) {
@@ -154,10 +153,10 @@ public class AICarScripts : MonoBehaviour {
 
 		//Front hits
 		if (Physics.Raycast (frontCastRay, out hit5, raycastForwardLength) && Physics.Raycast (leftCastRay, out hit8, raycastSideForwardLength) &&
-		    Physics.Raycast (leftCastRay, out hit4, raycastSideForwardLength) && Physics.Raycast (leftCastRay, out hit6, raycastSideForwardLength) && Physics.Raycast (leftCastRay, out hit7, raycastSideForwardLength)) {
+		    Physics.Raycast (rightCastRay, out hit4, raycastSideForwardLength) && Physics.Raycast (leftRayCast, out hit6, raycastSideForwardLength) && Physics.Raycast (rightRayCast, out hit7, raycastSideForwardLength)) {
 			motorInput = -1f;
 		} else if (Physics.Raycast (frontCastRay, out hit5, raycastForwardLength) || Physics.Raycast (leftCastRay, out hit8, raycastSideForwardLength) ||
-		           Physics.Raycast (leftCastRay, out hit4, raycastSideForwardLength)) {
+		           Physics.Raycast (rightCastRay, out hit4, raycastSideForwardLength)) {
 			// Decay is per frame: from 1 it drops under 0.15 after about 37 frames and then jumps
 			// to 0.3, which falls under 0.15 again in 14. A reversing -1 also jumps to 0.3.
 			motorInput *= 0.95f;

@@ -22,6 +22,7 @@ public class HideSoftKeys : MonoBehaviour
         IntPtr fieldSDK_INT = AndroidJNI.GetStaticFieldID(clsVersion, "SDK_INT", "I");
         //and finally the value
         int sdkVersion = AndroidJNI.GetStaticIntField(clsVersion, fieldSDK_INT);
+        AndroidJNI.DeleteLocalRef(clsVersion);
         //convert to string
         string o = sdkVersion.ToString();
 
@@ -38,12 +39,13 @@ public class HideSoftKeys : MonoBehaviour
 
     static void RunnableSetSystemUiVisibility()
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject jw = jo.Call<AndroidJavaObject>("getWindow");
-        AndroidJavaObject jv = jw.Call<AndroidJavaObject>("getDecorView");
-
-        jv.Call("setSystemUiVisibility", 5895);
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+        using (AndroidJavaObject jw = jo.Call<AndroidJavaObject>("getWindow"))
+        using (AndroidJavaObject jv = jw.Call<AndroidJavaObject>("getDecorView"))
+        {
+            jv.Call("setSystemUiVisibility", 5895);
+        }
     }
 #endif
 }

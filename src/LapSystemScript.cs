@@ -25,7 +25,7 @@ public class LapSystemScript : MonoBehaviour {
 		// two entries are needed.
 		checkPoint = checkSystem.GetComponentsInChildren<Transform> ();
 
-		intDistance = checkPoint [0].InverseTransformPoint (new Vector3 (checkPoint [1].position.x, this.transform.position.y,  checkPoint[currentCheckPoint].position.z)).magnitude;
+		intDistance = checkPoint [0].InverseTransformPoint (new Vector3 (checkPoint [1].position.x, this.transform.position.y,  checkPoint[1].position.z)).magnitude;
 	}
 
 	void Update () {
@@ -83,6 +83,7 @@ public class LapSystemScript : MonoBehaviour {
 
 			if (currentCheckPoint >= checkPoint.Length) {
 				currentCheckPoint = 0;
+				currentRespawnPoint = 0;
 				Laps ++;
 				// When the player finishes a lap in race type 1, LapTable eliminates the last car;
 				// this needs an object named MainCar.
@@ -115,6 +116,8 @@ public class LapSystemScript : MonoBehaviour {
 			someCar.rigidbody.freezeRotation = true;
 			someCar.transform.position = checkPoint [currentCheckPoint].transform.position + new Vector3 (0, 5f, 0);
 			someCar.transform.rotation = checkPoint [currentCheckPoint].transform.rotation;
+			someCar.rigidbody.velocity = Vector3.zero;
+			someCar.rigidbody.angularVelocity = Vector3.zero;
 			someCar.rigidbody.freezeRotation = false;
 		}
 	}

@@ -51,8 +51,7 @@ public class TypeOfRace : MonoBehaviour {
 	{
 		for(int i = 0; i < numb; i++)
 		{
-		// The upper bound is exclusive, so the last name in the list is never picked.
-		string botName  = carName[Random.RandomRange(0,4)];
+		string botName  = carName[Random.RandomRange(0,carName.Length)];
 		// Bots are staggered 15 units apart on x and z, e.g. the third at (180,40,410); botPos
 		// needs at least numb slots.
 		botPos[i]		= ((GameObject)Instantiate(Resources.Load(botName),

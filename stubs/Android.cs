@@ -27,6 +27,8 @@ namespace UnityEngine {
 		public static IntPtr GetStaticFieldID (IntPtr clazz, string name, string sig) => Handle (handles [(int)clazz] + "." + name);
 
 		public static int GetStaticIntField (IntPtr clazz, IntPtr fieldID) => handles [(int)fieldID] == "android.os.Build$VERSION.SDK_INT" ? sdkInt : 0;
+
+		public static void DeleteLocalRef (IntPtr obj) {}
 	}
 
 	public class AndroidJavaObject : IDisposable {

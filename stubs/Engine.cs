@@ -192,6 +192,7 @@ namespace UnityEngine {
 
 	public class Rigidbody : Component {
 		public bool freezeRotation;
+		public Vector3 velocity, angularVelocity;
 	}
 
 	public class Renderer : Component {

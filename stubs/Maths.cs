@@ -17,6 +17,7 @@ namespace UnityEngine {
 
 		internal N.Vector3 numerics => new N.Vector3 (x, y, z);
 
+		public static Vector3 zero => new Vector3 (0, 0, 0);
 		public static Vector3 forward => new Vector3 (0, 0, 1);
 		public static Vector3 left => new Vector3 (-1, 0, 0);
 		public static Vector3 right => new Vector3 (1, 0, 0);

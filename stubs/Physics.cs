@@ -18,6 +18,7 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public float distance;
+		public Collider collider;
 	}
 
 	public static class Physics {
@@ -31,17 +32,20 @@ namespace UnityEngine {
 		// The nearest box that the ray enters within maxDistance; a ray that starts inside a box doesn't hit it.
 		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float maxDistance) {
 			float nearest = float.MaxValue;
+			Collider hit = null;
 			N.Vector3 o = ray.origin.numerics, inverse = N.Vector3.One / ray.direction.numerics;
 			foreach (BoxCollider box in Boxes ()) {
 				N.Vector3 a = (Min (box) - o) * inverse, b = (Max (box) - o) * inverse;
 				N.Vector3 near = N.Vector3.Min (a, b), far = N.Vector3.Max (a, b);
 				float enter = MathF.Max (near.X, MathF.Max (near.Y, near.Z));
 				float exit = MathF.Min (far.X, MathF.Min (far.Y, far.Z));
-				if (enter > 0 && enter <= exit && enter <= maxDistance && enter < nearest)
+				if (enter > 0 && enter <= exit && enter <= maxDistance && enter < nearest) {
 					nearest = enter;
+					hit = box;
+				}
 			}
-			hitInfo = new RaycastHit { distance = nearest < float.MaxValue ? nearest : 0 };
-			return nearest < float.MaxValue;
+			hitInfo = new RaycastHit { distance = hit != null ? nearest : 0, collider = hit };
+			return hit != null;
 		}
 
 		static bool Overlap (BoxCollider a, BoxCollider b) {

@@ -44,11 +44,16 @@ public class AITests {
 		AICarScripts ai = Bot ();
 		BoxCollider box = Box (new Vector3 (-3, 0, 0), new Vector3 (2, 2, 4));
 		FrameLoop.Step ();
-		Assert.Equal (0.707f + 0.095f, ai.newSteer, 3);
+		Assert.Equal (0.707f + 0.04f, ai.newSteer, 3);
 		Assert.Equal (0, ai.currentPoint);
 		box.transform.position = new Vector3 (3, 0, 0);
 		FrameLoop.Step ();
 		Assert.Equal (0.707f, ai.newSteer, 3);
+		// Ahead on the left, out of the side rays' reach: the angled ray hits at 4.81 and the left forward one at 4.
+		box.transform.position = new Vector3 (-3.25f, 0, 6);
+		box.size = new Vector3 (5.5f, 2, 2);
+		FrameLoop.Step ();
+		Assert.Equal (0.707f + 0.0519f + 0.06f, ai.newSteer, 3);
 	}
 
 	[Fact]
@@ -57,7 +62,13 @@ public class AITests {
 		BoxCollider box = Box (new Vector3 (0, 0, 8), new Vector3 (1, 2, 1));
 		FrameLoop.Step ();
 		Assert.Equal (0.95f, ai.motorInput, 3);
-		box.size = new Vector3 (4, 2, 1);
+		// Only the right forward ray meets it.
+		box.transform.position = new Vector3 (1.2f, 0, 8);
+		box.size = new Vector3 (0.6f, 2, 1);
+		FrameLoop.Step ();
+		Assert.Equal (0.9025f, ai.motorInput, 3);
+		box.transform.position = new Vector3 (0, 0, 8);
+		box.size = new Vector3 (12, 2, 1);
 		FrameLoop.Step ();
 		Assert.Equal (-1f, ai.motorInput);
 	}

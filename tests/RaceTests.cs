@@ -100,6 +100,12 @@ public class RaceTests {
 		FrameLoop.Run (20);
 		Assert.Equal ((Scenes.corners [0] + new Vector3 (0, 5, 0)).ToString (), bot.transform.position.ToString ());
 		Assert.Equal (1, bot.currentCheckPoint);
+		// Stuck again after completing the lap.
+		for (int i = 1; i < bot.checkPoint.Length; i++)
+			Pass (bot);
+		Assert.Equal (0, bot.currentCheckPoint);
+		FrameLoop.Run (260);
+		Assert.Equal ((Scenes.corners [0] + new Vector3 (0, 5, 0)).ToString (), bot.transform.position.ToString ());
 	}
 
 	[Fact]
