@@ -36,7 +36,7 @@ public class AICarScripts : MonoBehaviour {
 	}
 
 	void BreakingEffects () {
-		handbrake = isBreaking ? true : false;
+		handbrake = isBreaking;
 	}
 
 	void Sensors () {
@@ -72,10 +72,10 @@ public class AICarScripts : MonoBehaviour {
 		//SIDE FORWARD RAYCASTS
 		Vector3 leftSideForwardPoint = someVectorForCasting + transform.TransformDirection (Vector3.left * sideForwardRaycastValue);
 		// A direction of (±1, 0, 1.5) angles these rays about 34 degrees out from straight ahead.
-		Ray leftRayCast = new Ray (leftSideForwardPoint, this.transform.TransformDirection (new Vector3 (-1, 0, 1.5f)));
+		Ray leftSideForwardRay = new Ray (leftSideForwardPoint, this.transform.TransformDirection (new Vector3 (-1, 0, 1.5f)));
 
 		Vector3 rightSideForwardPoint = someVectorForCasting + transform.TransformDirection (Vector3.right * sideForwardRaycastValue);
-		Ray rightRayCast = new Ray (rightSideForwardPoint, this.transform.TransformDirection (new Vector3 (1, 0, 1.5f)));
+		Ray rightSideForwardRay = new Ray (rightSideForwardPoint, this.transform.TransformDirection (new Vector3 (1, 0, 1.5f)));
 
 		//DEBUG SIDE RAY CASTS
 		Debug.DrawRay (leftCastPointFront, transform.TransformDirection (Vector3.left) * raycastSideLength, Color.green);
@@ -93,39 +93,39 @@ public class AICarScripts : MonoBehaviour {
 		Debug.DrawRay (leftSideForwardPoint, transform.TransformDirection (new Vector3 (-1, 0, 1.5f)) * raycastSideForwardLength, Color.blue);
 
 		//----------------------------------------------------------------------------------
-		RaycastHit hit;
+		RaycastHit leftRearHit;
 		// Every ray of a side is cast, and each one that hits adds 0.01 times its length less the
 		// hit distance. With length 2.5, a left rear hit at 1.0 alone gives 0.015.
-		RaycastHit hit1 = default(RaycastHit);
-		RaycastHit hit2;
-		RaycastHit hit3 = default(RaycastHit);
-		RaycastHit hit4 = default(RaycastHit);
-		RaycastHit hit5;
-		RaycastHit hit6 = default(RaycastHit);
-		RaycastHit hit7 = default(RaycastHit);
-		RaycastHit hit8 = default(RaycastHit);
+		RaycastHit leftFrontHit;
+		RaycastHit rightRearHit;
+		RaycastHit rightFrontHit;
+		RaycastHit rightForwardHit;
+		RaycastHit frontHit;
+		RaycastHit leftSideForwardHit;
+		RaycastHit rightSideForwardHit;
+		RaycastHit leftForwardHit;
 
 		// Stays true only when no side ray hits, and only then does waypoint steering run.
-		bool isBot = true;
+		bool sidesClear = true;
 
 		//Side hits
-		if (Physics.Raycast (leftCastRayRear, out hit, raycastSideLength) | Physics.Raycast (leftCastRayFront, out hit1, raycastSideLength) |
-		    Physics.Raycast (leftRayCast, out hit6, raycastSideForwardLength) | Physics.Raycast (leftCastRay, out hit8, raycastSideForwardLength)) {
-			isBot = false;
+		if (Physics.Raycast (leftCastRayRear, out leftRearHit, raycastSideLength) | Physics.Raycast (leftCastRayFront, out leftFrontHit, raycastSideLength) |
+		    Physics.Raycast (leftSideForwardRay, out leftSideForwardHit, raycastSideForwardLength) | Physics.Raycast (leftCastRay, out leftForwardHit, raycastSideForwardLength)) {
+			sidesClear = false;
 			// Left hits push steer positive, away to the right, and right hits subtract. The sum
 			// carries over frames until waypoint steering overwrites it.
-			newSteer += 0.01f * (hit.collider != null ? raycastSideLength - hit.distance : 0) +
-				0.01f * (hit1.collider != null ? raycastSideLength - hit1.distance : 0) + 0.01f * (hit6.collider != null ? raycastSideForwardLength - hit6.distance : 0) + 0.01f * (hit8.collider != null ? raycastSideForwardLength - hit8.distance : 0);
+			newSteer += 0.01f * (leftRearHit.collider != null ? raycastSideLength - leftRearHit.distance : 0) +
+				0.01f * (leftFrontHit.collider != null ? raycastSideLength - leftFrontHit.distance : 0) + 0.01f * (leftSideForwardHit.collider != null ? raycastSideForwardLength - leftSideForwardHit.distance : 0) + 0.01f * (leftForwardHit.collider != null ? raycastSideForwardLength - leftForwardHit.distance : 0);
 		}
 
-		if (Physics.Raycast (rightCastRayRear, out hit2, raycastSideLength) | Physics.Raycast (rightCastRayFront, out hit3, raycastSideLength) |
-		    Physics.Raycast (rightRayCast, out hit7, raycastSideForwardLength) | Physics.Raycast (rightCastRay, out hit4, raycastSideForwardLength)) {
-			isBot = false;
-			newSteer -= 0.01f * (hit2.collider != null ? raycastSideLength - hit2.distance : 0) +
-				0.01f * (hit3.collider != null ? raycastSideLength - hit3.distance : 0) + 0.01f * (hit7.collider != null ? raycastSideForwardLength - hit7.distance : 0) + 0.01f * (hit4.collider != null ? raycastSideForwardLength - hit4.distance : 0);
+		if (Physics.Raycast (rightCastRayRear, out rightRearHit, raycastSideLength) | Physics.Raycast (rightCastRayFront, out rightFrontHit, raycastSideLength) |
+		    Physics.Raycast (rightSideForwardRay, out rightSideForwardHit, raycastSideForwardLength) | Physics.Raycast (rightCastRay, out rightForwardHit, raycastSideForwardLength)) {
+			sidesClear = false;
+			newSteer -= 0.01f * (rightRearHit.collider != null ? raycastSideLength - rightRearHit.distance : 0) +
+				0.01f * (rightFrontHit.collider != null ? raycastSideLength - rightFrontHit.distance : 0) + 0.01f * (rightSideForwardHit.collider != null ? raycastSideForwardLength - rightSideForwardHit.distance : 0) + 0.01f * (rightForwardHit.collider != null ? raycastSideForwardLength - rightForwardHit.distance : 0);
 		}
 										
-		if (isBot) {
+		if (sidesClear) {
 			// The target is flattened to the car's height so slopes don't affect steering or the
 			// arrival distance.
 			Vector3 relativePoint = transform.InverseTransformPoint (new Vector3 (path [currentPoint].position.x, transform.position.y, path [currentPoint].position.z));
@@ -152,11 +152,11 @@ public class AICarScripts : MonoBehaviour {
 		}
 
 		//Front hits
-		if (Physics.Raycast (frontCastRay, out hit5, raycastForwardLength) && Physics.Raycast (leftCastRay, out hit8, raycastSideForwardLength) &&
-		    Physics.Raycast (rightCastRay, out hit4, raycastSideForwardLength) && Physics.Raycast (leftRayCast, out hit6, raycastSideForwardLength) && Physics.Raycast (rightRayCast, out hit7, raycastSideForwardLength)) {
+		if (Physics.Raycast (frontCastRay, out frontHit, raycastForwardLength) && Physics.Raycast (leftCastRay, out leftForwardHit, raycastSideForwardLength) &&
+		    Physics.Raycast (rightCastRay, out rightForwardHit, raycastSideForwardLength) && Physics.Raycast (leftSideForwardRay, out leftSideForwardHit, raycastSideForwardLength) && Physics.Raycast (rightSideForwardRay, out rightSideForwardHit, raycastSideForwardLength)) {
 			motorInput = -1f;
-		} else if (Physics.Raycast (frontCastRay, out hit5, raycastForwardLength) || Physics.Raycast (leftCastRay, out hit8, raycastSideForwardLength) ||
-		           Physics.Raycast (rightCastRay, out hit4, raycastSideForwardLength)) {
+		} else if (Physics.Raycast (frontCastRay, out frontHit, raycastForwardLength) || Physics.Raycast (leftCastRay, out leftForwardHit, raycastSideForwardLength) ||
+		           Physics.Raycast (rightCastRay, out rightForwardHit, raycastSideForwardLength)) {
 			// Decay is per frame: from 1 it drops under 0.15 after about 37 frames and then jumps
 			// to 0.3, which falls under 0.15 again in 14. A reversing -1 also jumps to 0.3.
 			motorInput *= 0.95f;
