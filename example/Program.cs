@@ -21,10 +21,10 @@ if (args.Length > 0 && args [0] == "menu") {
 		do {
 			FrameLoop.Step ();
 			Console.WriteLine ("  " + string.Join (", ", menu.Objects.Select (item => item.name + " " + item.transform.position + " collider " + (item.GetComponent<BoxCollider> ().enabled ? "on" : "off"))));
-		} while (!Global.myMegaVariable);
+		} while (!Global.mainMenuSlidIn);
 		if (load == 1)
 			Focus ();
-		Console.WriteLine ("Global.myMegaVariable: " + Global.myMegaVariable);
+		Console.WriteLine ("Global.mainMenuSlidIn: " + Global.mainMenuSlidIn);
 		Console.WriteLine ("buttons on a " + Screen.width + "x" + Screen.height + " screen: " + string.Join (", ", GameObject.Find ("ButtonBar").GetComponent<ButtonArray> ().buttonArray.Select (button => button.transform.localPosition)));
 		GameObject car = GameObject.Find ("ShowroomCar");
 		Console.WriteLine ("car: _Color " + (Color32)car.renderer.material.GetColor ("_Color") + ", _Color2 " + (Color32)car.renderer.material.GetColor ("_Color2") + ", rotation " + car.transform.rotation.eulerAngles);

@@ -25,19 +25,19 @@ public class MoveObject : MonoBehaviour {
 		
 		if(Mainmenu)
 		{
-			if (!Global.myMegaVariable)
+			if (!Global.mainMenuSlidIn)
 		       StartMoveFunck();
 		 }
 		 else
 		 {
-			 if(!Global.myMegaVariable2)
+			 if(!Global.otherMenuSlidIn)
 			 	 StartMoveFunck();
 		 }
 	}
 	
-	public void ColiderOnOff(GameObject go, bool boolka)
+	public void ColiderOnOff(GameObject go, bool on)
     {
-         go.GetComponent<BoxCollider>().enabled = boolka;
+         go.GetComponent<BoxCollider>().enabled = on;
     }
 	
 #endregion	
@@ -92,10 +92,10 @@ public class MoveObject : MonoBehaviour {
 			
 			if(Mainmenu)
 			{
-				Global.myMegaVariable = true;
+				Global.mainMenuSlidIn = true;
 			}
 			else{
-				Global.myMegaVariable2 = true;
+				Global.otherMenuSlidIn = true;
 			}				
 		}
 	}	

@@ -19,17 +19,17 @@ public class MenuTests {
 
 	[Fact]
 	public void ItemsSlideInOneAfterAnotherOnlyOnTheFirstDisplay () {
-		Global.myMegaVariable = false;
+		Global.mainMenuSlidIn = false;
 		MoveObject menu = Menu ();
 		Assert.Equal (new[] { -60f, -100f, -100f }, X (menu));
 		Assert.Equal (new[] { false, false, false }, Colliders (menu));
 		FrameLoop.Run (5);
 		Assert.Equal (new[] { 0f, -80f, -100f }, X (menu));
-		Assert.False (Global.myMegaVariable);
+		Assert.False (Global.mainMenuSlidIn);
 		FrameLoop.Run (12);
 		Assert.Equal (new[] { 0f, 0f, 0f }, X (menu));
 		Assert.Equal (new[] { true, true, true }, Colliders (menu));
-		Assert.True (Global.myMegaVariable);
+		Assert.True (Global.mainMenuSlidIn);
 		menu = Menu ();
 		Assert.Equal (new[] { 0f, 0f, 0f }, X (menu));
 		Assert.Equal (new[] { true, true, true }, Colliders (menu));
