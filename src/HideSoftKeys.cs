@@ -23,8 +23,6 @@ public class HideSoftKeys : MonoBehaviour
         //and finally the value
         int sdkVersion = AndroidJNI.GetStaticIntField(clsVersion, fieldSDK_INT);
         AndroidJNI.DeleteLocalRef(clsVersion);
-        //convert to string
-        string o = sdkVersion.ToString();
 
         if (sdkVersion >= 19)
         {

@@ -57,12 +57,12 @@ public class LapSystemScript : MonoBehaviour {
 	/// </summary>
 	public float LapsSystem () {
 
-		Vector3 testVector = new Vector3 (0, 0, 0);
+		Vector3 legVector;
 
 		if (currentCheckPoint != 0) {
-			testVector = checkPoint [currentCheckPoint - 1].InverseTransformPoint (new Vector3(checkPoint[currentCheckPoint].position.x, this.transform.position.y,  checkPoint[currentCheckPoint].position.z));
+			legVector = checkPoint [currentCheckPoint - 1].InverseTransformPoint (new Vector3(checkPoint[currentCheckPoint].position.x, this.transform.position.y,  checkPoint[currentCheckPoint].position.z));
 		} else {
-			testVector = checkPoint [checkPoint.Length - 1].InverseTransformPoint (new Vector3 ( checkPoint[currentCheckPoint].position.x, this.transform.position.y,  checkPoint[currentCheckPoint].position.z));
+			legVector = checkPoint [checkPoint.Length - 1].InverseTransformPoint (new Vector3 ( checkPoint[currentCheckPoint].position.x, this.transform.position.y,  checkPoint[currentCheckPoint].position.z));
 		}
 
 		if (this.transform.InverseTransformPoint ( new Vector3 ( checkPoint[currentCheckPoint].position.x, this.transform.position.y,  checkPoint[currentCheckPoint].position.z) )
@@ -79,7 +79,7 @@ public class LapSystemScript : MonoBehaviour {
 				}
 			}
 
-			intDistance += distanceForPath + testVector.magnitude;
+			intDistance += distanceForPath + legVector.magnitude;
 
 			if (currentCheckPoint >= checkPoint.Length) {
 				currentCheckPoint = 0;

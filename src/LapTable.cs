@@ -36,7 +36,7 @@ public class LapTable : MonoBehaviour {
 
 	void Update () {
 		// Highest score first, so index 0 is the leader.
-		cars = cars.OrderByDescending (go => go.LapsSystem()).ToArray(); 
+		cars = cars.OrderByDescending (car => car.LapsSystem()).ToArray(); 
 
 		for (int i = 0; i < cars.Length; i++) {
 			// Matched by name, so no other car may share the player's name.
@@ -57,7 +57,7 @@ public class LapTable : MonoBehaviour {
 
 		if (dest) {
 			dest = false;
-			GameObject lastCar = cars[cars.Length - 1].transform.gameObject;
+			GameObject lastCar = cars[cars.Length - 1].gameObject;
 			
 			if (lastCar.tag == "Player") {
 				GameOverFunc (false);

@@ -17,8 +17,7 @@ public class RandomColor : MonoBehaviour
         // The same colour goes to both shader properties, so the two tints always match.
         gameObject.renderer.material.SetColor ("_Color", c);
 		
-		Color c2 = new Color32(r, g, b, 255);			
-        gameObject.renderer.material.SetColor ("_Color2", c2);		
+        gameObject.renderer.material.SetColor ("_Color2", c);		
 		
 		
 	}
