@@ -73,7 +73,7 @@ public class LapTable : MonoBehaviour {
 
 	}
 	
-	public void GameOverFunc (bool type) {
+	public void GameOverFunc (bool finished) {
 		Time.timeScale = 0f;
 		GController.Other.SetActive (false);
 		GController.GameMenu [GController.controllType].SetActive (false);
@@ -81,7 +81,7 @@ public class LapTable : MonoBehaviour {
 		time.text = gameTIme.text;
 		endGame.SetActive (true);
 		GController.RotCamera ();
-		if (type) {
+		if (finished) {
 			if (playerPos == 1) {
 				Victorie.SetActive (true);
 				PlayerPrefs.SetInt ("WinType" + PlayerPrefs.GetInt ("TypeOfRace"), 1);
